@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LabelDrop : MonoBehaviour {
+
+	void DisableMe() {
+		gameObject.SetActive (false);
+	}
+}

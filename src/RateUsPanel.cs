@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class RateUsPanel : MonoBehaviour {
+
+	public void DisableMe() {
+		gameObject.SetActive (false);
+	}
+}
