@@ -105,7 +105,7 @@ public class XPTracker : MonoBehaviour {
 
 				PlayerPrefs.SetInt ("LevelID", levelID);
 
-				labelDrop.text = "Level " + levelID.ToString();
+				labelDrop.text = "Level " + (levelID+1).ToString();
 				labelDrop.gameObject.SetActive (true);
 
 				

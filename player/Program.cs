@@ -1,0 +1,36 @@
+/*
+ * The start: builds the scene and runs it, reading one command a line from standard input and
+ * running a frame after each (see README.md for the commands).
+ */
+using System;
+using System.Globalization;
+using UnityEngine;
+
+public static class Program
+{
+    public static void Main()
+    {
+        Scene scene = Scene.Build();
+        Engine.Step();
+        string line;
+        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) continue;
+            switch (words[0])
+            {
+                case "quit": return;
+                case "tap": Engine.Tap(line.Trim().Substring(4).Trim()); break;
+                case "drag": scene.Drag(Number(words[1]), Number(words[2]), Number(words[3]), Number(words[4])); break;
+                case "scroll": Engine.Scroll(scene.levelList, Number(words[1])); break;
+                case "key": Engine.Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); break;
+                case "wait": Engine.Run(Number(words[1])); break;
+                case "show": Console.Write(Scene.Describe()); break;
+                default: Console.WriteLine("Unknown command: " + words[0]); break;
+            }
+            do Engine.Step(); while (Engine.HasInput && !Engine.QuitRequested);
+        }
+    }
+
+    static float Number(string word) { return float.Parse(word, CultureInfo.InvariantCulture); }
+}
