@@ -12,6 +12,7 @@ public static class Program
     {
         Scene scene = Scene.Build();
         Engine.Step();
+        Console.Write(Scene.Describe());
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
         {

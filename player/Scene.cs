@@ -53,6 +53,9 @@ public class Scene
         GameObject prefabs = new GameObject("Prefabs");
         prefabs.SetActive(false);
 
+        // Cashier (game UI) starts before DailyBonus, which pays into it. The active XPTracker (game
+        // UI) is enabled before the passive one (level list), so on a level-up its slide ends first
+        // in each frame and the passive one already sees the new level.
         BuildGameUI();
         BuildLevelUI();
         BuildMessages();

@@ -35,8 +35,6 @@ namespace UnityEngine
 
         public override int GetHashCode() { return base.GetHashCode(); }
 
-        public override string ToString() { return name; }
-
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             return Engine.Instantiate((GameObject)original, position, rotation);
@@ -66,8 +64,6 @@ namespace UnityEngine
                 if (type != typeof(RectTransform)) AddComponent(type);
             }
         }
-
-        public bool activeSelf { get { return active; } }
 
         public bool activeInHierarchy
         {

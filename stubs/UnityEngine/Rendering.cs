@@ -48,11 +48,10 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
         public Color color = Color.white;
     }
 
-    public enum TextureFormat { RGB24, ARGB32 }
+    public enum TextureFormat { RGB24 }
 
     public class Texture : Object
     {

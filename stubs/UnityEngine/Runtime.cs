@@ -45,16 +45,14 @@ namespace UnityEngine
         public static void LogError(object message) { Console.WriteLine("ERROR: " + message); }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
 
     /// <summary>Ints by key, read from the file on first use and written at each change.</summary>
     public static class PlayerPrefs
@@ -81,11 +79,9 @@ namespace UnityEngine
             }
         }
 
-        public static int GetInt(string key) { return GetInt(key, 0); }
-
-        public static int GetInt(string key, int defaultValue)
+        public static int GetInt(string key)
         {
-            return Values.TryGetValue(key, out int v) ? v : defaultValue;
+            return Values.TryGetValue(key, out int v) ? v : 0;
         }
 
         public static void SetInt(string key, int value)

@@ -52,16 +52,11 @@ namespace UnityEngine.EventSystems
         public static EventSystem current;
     }
 
-    public class BaseEventData
-    {
-        public BaseEventData(EventSystem eventSystem) { }
-    }
-
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
         public Vector2 position;
 
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public PointerEventData(EventSystem eventSystem) { }
     }
 }
 
@@ -72,11 +67,7 @@ namespace UnityEngine.UI
         public Color color = Color.white;
         [SerializeField] Material m_Material;
 
-        public Material material
-        {
-            get { return m_Material ?? (m_Material = new Material()); }
-            set { m_Material = value; }
-        }
+        public Material material { get { return m_Material ?? (m_Material = new Material()); } }
     }
 
     public class Text : Graphic
