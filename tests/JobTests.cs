@@ -46,7 +46,7 @@ public class JobTests : GameTest
         Start();
         Tap("Level3");
         Wait(3);
-        Assert.Null(TicketSpowner.currentTicket);
+        Assert.False(TicketSpowner.currentTicket);
         Assert.Equal(0, Find<RectTransform>("LevelUI").anchoredPosition.x);
 
         Tap("Level1");
