@@ -126,7 +126,7 @@ public class XPTracker : MonoBehaviour {
 		if (!passive)
 		{
 			PlayerPrefs.SetInt ("CurrentXP", (int)mySlider.value);
-			currentXP = 0;
+			currentXP = (int)mySlider.value;
 		}
 	
 		yield return null;

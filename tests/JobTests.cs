@@ -351,11 +351,11 @@ public class JobTests : GameTest
         Play(1);
         Tap("InstaScratch");
         Wait(3);
-        Assert.Matches("Analytics: ticketPlayed ticketID=1, levelID=0, currentXP=\\d+, lostAmount=5, wonAmount=\\d+", output.ToString());
-        Assert.DoesNotContain("newLevel", output.ToString());
+        Assert.Matches("Analytics: ticketPlayed ticketID=1, levelID=0, currentXP=45, lostAmount=5, wonAmount=\\d+", output.ToString());
         WaitUntil(() => On("InstaScratch"), 8);
         Tap("InstaScratch");
         Wait(3);
+        Assert.Single(output.ToString().Split('\n'), line => line.StartsWith("Analytics: newLevel"));
         Assert.Contains("Analytics: newLevel levelID=2", output.ToString());
     }
 }

@@ -248,8 +248,7 @@ namespace UnityEngine
             if (method == null) return false;
             try
             {
-                object result = method.Invoke(target, method.GetParameters().Length == 1 ? new[] { value } : null);
-                if (result is IEnumerator routine && target is MonoBehaviour mb) StartCoroutine(mb, routine);
+                method.Invoke(target, method.GetParameters().Length == 1 ? new[] { value } : null);
             }
             catch (TargetInvocationException e)
             {
