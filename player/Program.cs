@@ -18,16 +18,23 @@ public static class Program
         {
             string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) continue;
-            switch (words[0])
+            if (words[0] == "quit") return;
+            try
             {
-                case "quit": return;
-                case "tap": Engine.Tap(line.Trim().Substring(4).Trim()); break;
-                case "drag": scene.Drag(Number(words[1]), Number(words[2]), Number(words[3]), Number(words[4])); break;
-                case "scroll": Engine.Scroll(scene.levelList, Number(words[1])); break;
-                case "key": Engine.Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); break;
-                case "wait": Engine.Run(Number(words[1])); break;
-                case "show": Console.Write(Scene.Describe()); break;
-                default: Console.WriteLine("Unknown command: " + words[0]); break;
+                switch (words[0])
+                {
+                    case "tap": Engine.Tap(words[1]); break;
+                    case "drag": scene.Drag(Number(words[1]), Number(words[2]), Number(words[3]), Number(words[4])); break;
+                    case "scroll": Engine.Scroll(scene.levelList, Number(words[1])); break;
+                    case "key": Engine.Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); break;
+                    case "wait": Engine.Run(Number(words[1])); break;
+                    case "show": Console.Write(Scene.Describe()); break;
+                    default: Console.WriteLine("Unknown command: " + words[0]); break;
+                }
+            }
+            catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+            {
+                Console.WriteLine("Usage: see README.md (" + line.Trim() + ")");
             }
             do Engine.Step(); while (Engine.HasInput && !Engine.QuitRequested);
         }
