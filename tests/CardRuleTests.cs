@@ -27,9 +27,6 @@ public class CardRuleTests : GameTest
     public void ThePrizeSentIsWhatTheDealtIconsShow(int level)
     {
         Start(balance: 100000, levelID: 5);
-        int prize = -1;
-        PrizeManager.PrizeAction record = amount => prize = amount;
-        PrizeManager.PrizeMessage += record;
         Play(level);
         bool winSeen = false, lossSeen = false;
         for (int i = 0; i < 40 && !(winSeen && lossSeen && i >= 15); i++)
@@ -45,7 +42,6 @@ public class CardRuleTests : GameTest
             lossSeen |= prize == 0;
             WaitUntil(() => On("InstaScratch"), 8);
         }
-        PrizeManager.PrizeMessage -= record;
         Assert.True(winSeen && lossSeen);
     }
 

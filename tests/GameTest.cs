@@ -11,6 +11,8 @@ public abstract class GameTest : IDisposable
 {
     protected readonly StringWriter output = new StringWriter();
     protected Scene scene;
+    /// <summary>The last prize a card sent when scratched, -1 before any.</summary>
+    protected int prize = -1;
     readonly TextWriter console = Console.Out;
 
     protected GameTest()
@@ -20,9 +22,16 @@ public abstract class GameTest : IDisposable
         PlayerPrefs.DeleteAll();
         UnityEngine.Random.InitState(7);
         Console.SetOut(output);
+        PrizeManager.PrizeMessage += RecordPrize;
     }
 
-    public void Dispose() { Console.SetOut(console); }
+    void RecordPrize(int amount) { prize = amount; }
+
+    public void Dispose()
+    {
+        PrizeManager.PrizeMessage -= RecordPrize;
+        Console.SetOut(console);
+    }
 
     /// <summary>Stores the given prefs (today's bonus already taken unless given), then starts the game.</summary>
     protected void Start(int balance = 0, int levelID = 0, int xp = 0, int lastBonus = -1)

@@ -101,9 +101,6 @@ public class JobTests : GameTest
     public void WinsArePaidAndLossesStampedThenTheNextTicketComes()
     {
         Start(balance: 1000, levelID: 5);
-        int prize = -1;
-        PrizeManager.PrizeAction record = amount => prize = amount;
-        PrizeManager.PrizeMessage += record;
         Play(6);
         bool winSeen = false, lossSeen = false;
         for (int i = 0; i < 30 && !(winSeen && lossSeen); i++)
@@ -132,7 +129,6 @@ public class JobTests : GameTest
             WaitUntil(() => !ticket && TicketSpowner.currentTicket, 0.6f);
             WaitUntil(() => On("InstaScratch"), 1.1f);
         }
-        PrizeManager.PrizeMessage -= record;
         Assert.True(winSeen && lossSeen);
     }
 
@@ -335,11 +331,8 @@ public class JobTests : GameTest
         Wait(0.5f);
         Assert.Equal(0.05f, sound.volume, 2);
 
-        int prize = 0;
-        PrizeManager.PrizeAction record = amount => prize = amount;
-        PrizeManager.PrizeMessage += record;
         ScratchAll();
-        PrizeManager.PrizeMessage -= record;
+        Assert.True(prize >= 0);
         Assert.Equal(prize > 0, sound.isPlaying);
         if (prize > 0) Assert.Equal("matchedIcons", sound.clip.name);
     }
