@@ -148,7 +148,7 @@ namespace UnityEngine
 
         static void Walk(GameObject go, List<GameObject> found)
         {
-            if (!go.active || go.destroyed) return;
+            if (!go.active) return;
             found.Add(go);
             foreach (Transform child in go.transform) Walk(child.gameObject, found);
         }
