@@ -71,7 +71,7 @@ public class Scene
 
         GameObject balance = Child("Balance", gameUI.transform, true);
         balance.AddComponent<Text>();
-        balance.AddComponent<AudioSource>();
+        balance.AddComponent<AudioSource>().clip = new AudioClip { name = "coins" };
         Cashier cashier = balance.AddComponent<Cashier>();
         cashier.myParticles = Child("CoinParticles", balance.transform, false).AddComponent<ParticleSystem>();
 
@@ -333,6 +333,12 @@ public class Scene
             if (button != null) parts.Add(button.interactable ? "on" : "off");
             Slider slider = go.GetComponent<Slider>();
             if (slider != null) parts.Add(slider.value + "/" + slider.maxValue);
+            Scrollbar scrollbar = go.GetComponent<Scrollbar>();
+            if (scrollbar != null) parts.Add(scrollbar.value.ToString("0.00"));
+            Image image = go.GetComponent<Image>();
+            if (image != null && image.sprite != null) parts.Add(image.sprite.name);
+            AudioSource audio = go.GetComponent<AudioSource>();
+            if (audio != null && audio.isPlaying) parts.Add(audio.clip.name + " volume " + audio.volume.ToString("0.00") + " pitch " + audio.pitch.ToString("0.00"));
             if (go.GetComponent<IconPic>() != null) parts.Add(go.GetComponent<Animator>().lastTrigger ?? "-");
             if (parts.Count > 0) screen.AppendLine(go.name + ": " + string.Join(" ", parts));
         }
