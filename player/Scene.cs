@@ -320,7 +320,7 @@ public class Scene
         Engine.Drag(touchPanel, new Vector2(x1 * Screen.width, y1 * Screen.height), new Vector2(x2 * Screen.width, y2 * Screen.height), 10);
     }
 
-    /// <summary>What the screen shows: each active object with a Text, Button, Slider or IconPic.</summary>
+    /// <summary>What the screen shows: each active object with a Text, Button, Slider, Scrollbar, Image sprite, IconPic or playing AudioSource.</summary>
     public static string Describe()
     {
         StringBuilder screen = new StringBuilder();
