@@ -132,6 +132,7 @@ public class Cashier : MonoBehaviour {
             myText.text = ((int)Mathf.Lerp(oldSum, newSum, timeFactor)).ToString();
             yield return wait;
         }
+        UpdateText();
         myParticles.emissionRate = 0;
     }
 }

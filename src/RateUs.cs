@@ -30,6 +30,7 @@ public class RateUs : MonoBehaviour {
 	}
 
 	public void WasAccepted() {
+		isRateAccepted = 1;
 		PlayerPrefs.SetInt ("IsRateAccepted", 1);
 		PlayerPrefs.Save ();
 		Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.scratchgame");

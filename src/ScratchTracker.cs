@@ -82,6 +82,10 @@ public class ScratchTracker : MonoBehaviour {
 
     void TurnTicket(bool infoSideShown)
     {
+        if (myState == TicketState.COMPLETED)
+        {
+            return;
+        }
         if (infoSideShown)
         {
             myState = TicketState.BACK;
