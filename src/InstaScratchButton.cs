@@ -40,7 +40,7 @@ public class InstaScratchButton : MonoBehaviour, IPointerClickHandler {
 
 		scratchPoints = new Vector2[SetupSettings.scretchPoints[levelID].Length];
 
-		float k = 0.5625f / ((float)Screen.width / (float)Screen.height);
+		float k = 0.5625f / ((float)Screen.width / Screen.height);
 
 		for (int i = 0; i < SetupSettings.scretchPoints[levelID].Length; i++) {
 			scratchPoints[i] = new Vector2 ((0.5f + (SetupSettings.scretchPoints[levelID][i].x - 0.5f) * k) * Screen.width, SetupSettings.scretchPoints[levelID][i].y * Screen.height);

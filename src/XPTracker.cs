@@ -71,7 +71,7 @@ public class XPTracker : MonoBehaviour {
 
 	IEnumerator XPSlide (int startAmount, int endAmount)
 	{
-		int currentStructureMax = (int)xpStructure [levelID];
+		int currentStructureMax = xpStructure [levelID];
 
 		float startTime = Time.time;
 		float timeFactor = 0;
@@ -135,8 +135,7 @@ public class XPTracker : MonoBehaviour {
 
 	void LogCurretnLevelToAnalytics()
 	{
-		string newLevelEvent = "newLevel";
-		Analytics.CustomEvent (newLevelEvent, 
+		Analytics.CustomEvent ("newLevel", 
 			new Dictionary <string, object>
 			{
 				{"levelID", (levelID + 1)},
