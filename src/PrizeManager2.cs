@@ -16,7 +16,7 @@ public class PrizeManager2 : PrizeManager {
 	void Start () {
 		winAmount = 1;
 
-		for (int i = 0; i < 8; i++) {
+		for (int i = 0; i < cardNumbers.Length; i++) {
 			cardNumbers [i] = Mathf.Clamp (Random.Range (1, 7), 1, 6);
 		}
 
