@@ -60,8 +60,9 @@ public class CardRuleTests : GameTest
                 bool burnt = false;
                 for (int pair = 0; pair < 8; pair += 2)
                 {
-                    sevens += dice[pair] + dice[pair + 1] == 7 ? 1 : 0;
-                    burnt |= dice[pair] + dice[pair + 1] == 3 || dice[pair] + dice[pair + 1] == 11;
+                    int sum = dice[pair] + dice[pair + 1];
+                    sevens += sum == 7 ? 1 : 0;
+                    burnt |= sum == 3 || sum == 11;
                 }
                 return burnt || sevens == 0 ? 0 : 1 << sevens;
             case 3:
@@ -90,11 +91,11 @@ public class CardRuleTests : GameTest
     /// <summary>Dice in a pair making seven glow on a win; dice in a pair making 3 or 11 burn on a loss.</summary>
     static void AssertDiceLightUp(string[] names, IconPic[] icons)
     {
+        bool won = Expected(2, names) > 0;
         for (int i = 0; i < 8; i++)
         {
             int sum = int.Parse(names[i].Substring(4)) + int.Parse(names[i ^ 1].Substring(4));
             string trigger = icons[i].GetComponent<Animator>().lastTrigger;
-            bool won = Expected(2, names) > 0;
             if (sum == 7 && won) Assert.Equal("Glow", trigger);
             else if ((sum == 3 || sum == 11) && !won) Assert.Equal("Burn", trigger);
             else Assert.Null(trigger);
